@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Holds no state, and Start and Update do nothing.
+/// </summary>
+public class DialogueManager : MonoBehaviour {
+
+    public DialogueManager () {
+	}
+
+    // Use this for initialization
+    void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}
