@@ -201,7 +201,7 @@ namespace UnityEngine
                 return;
             }
             var gameObject = (GameObject)obj;
-            foreach (Transform child in gameObject.transform.Children.ToArray())
+            foreach (Transform child in gameObject.transform.children.ToArray())
                 DestroyNow(child.gameObject);
             foreach (Component part in gameObject.components)
                 part.destroyed = true;

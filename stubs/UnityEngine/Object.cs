@@ -167,7 +167,7 @@ namespace UnityEngine
     // World positions only: a parent does not carry its children.
     public class Transform : Component
     {
-        private readonly List<Transform> children = new List<Transform>();
+        internal readonly List<Transform> children = new List<Transform>();
         private Transform parentTransform;
 
         public Vector3 position { get; set; }
@@ -188,8 +188,6 @@ namespace UnityEngine
         {
             return children[index];
         }
-
-        internal List<Transform> Children { get { return children; } }
 
         public void LookAt(Transform target)
         {

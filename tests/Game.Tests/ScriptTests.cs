@@ -196,7 +196,7 @@ public class ScriptTests : EngineTest
         Engine.Frame();
         Assert.False(objective);
         Assert.True(checkpoint.gameObject.activeSelf);
-        Assert.Same(checkpoint.GetComponent<SimpleCheckpoint>().LM, Object.FindObjectOfType<LevelManager>());
+        Assert.Same(checkpoint.LM, Object.FindObjectOfType<LevelManager>());
         checkpoint.ActivateNext();
         Engine.Frame();
         Assert.False(checkpoint);
