@@ -150,6 +150,7 @@ public class CheckPointSystem : MonoBehaviour {
         else
         {
             ActionTriggerButton.gameObject.SetActive(true);
+            ActionTriggerButton.onClick.RemoveAllListeners();
             ActionTriggerButton.onClick.AddListener(() =>
             {
                 PerformAction();

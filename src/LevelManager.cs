@@ -257,7 +257,7 @@ public class LevelManager : MonoBehaviour
         Seconds = (int)ObjectiveTimer % 60;
         minute = (int)(ObjectiveTimer / 60f) % 60;
 
-        hudPopupManager.TimeText.text = minute + " : " + Seconds;
+        hudPopupManager.TimeText.text = " 0" + minute + (Seconds >= 10 ? " : " : " : 0") + Seconds;
     }
     #endregion cutscene and level start stuffs
 

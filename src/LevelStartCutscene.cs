@@ -15,9 +15,9 @@ public class LevelStartCutscene : MonoBehaviour {
 		if (GameObject.FindGameObjectWithTag ("Player") && UsePlayerTarget) {
 			Target = GameObject.FindGameObjectWithTag ("Player").transform;
 			if (UseLookAt) {
-				// This moves the player's own transform, not a copy, so the player is shifted by
-				// offset for the rest of the level.
-				Target.position += offset;
+				// A new point at the player's position plus offset, so the player itself stays put.
+				Target = new GameObject ("CutsceneTarget").transform;
+				Target.position = GameObject.FindGameObjectWithTag ("Player").transform.position + offset;
 			}
 		}
 		if (cutSceneType == CutSceneType.Animated) {

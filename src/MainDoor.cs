@@ -18,6 +18,7 @@ public class MainDoor : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
+            StopAllCoroutines();
             // The animator's "MainDoor" integer takes the inspector value; 0 is the closed state
             // used by Close.
             MainDoorAnim.SetInteger("MainDoor", value);
@@ -33,7 +34,6 @@ public class MainDoor : MonoBehaviour
     IEnumerator Close()
     {
         yield return new WaitForSeconds(3);
-        // This runs even if something re-entered during the wait, closing the door on it.
         MainDoorAnim.SetInteger("MainDoor", 0);
     }
 

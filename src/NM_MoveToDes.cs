@@ -22,6 +22,6 @@ public class NM_MoveToDes : MonoBehaviour
     void Update()
     {
         anim.SetFloat("x", agent.velocity.x);
-        anim.SetFloat("y", agent.velocity.y);
+        anim.SetFloat("y", agent.velocity.z);
     }
 }

@@ -62,6 +62,6 @@ public class NM_Patrol : MonoBehaviour
             GotoNextPoint();
 
         anim.SetFloat("x", agent.velocity.x);
-        anim.SetFloat("y", agent.velocity.y);
+        anim.SetFloat("y", agent.velocity.z);
     }
 }

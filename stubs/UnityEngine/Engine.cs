@@ -27,6 +27,13 @@ namespace UnityEngine
                 routine.done = true;
         }
 
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine coroutine in Engine.coroutines)
+                if (coroutine.owner == this)
+                    coroutine.done = true;
+        }
+
         // Calls the method by name after the given scaled time.
         public void Invoke(string methodName, float time)
         {

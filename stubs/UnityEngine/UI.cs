@@ -15,6 +15,11 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
+        public void RemoveAllListeners()
+        {
+            listeners.Clear();
+        }
+
         // A listener whose target is a destroyed object is skipped, as the engine's events do.
         public void Invoke()
         {

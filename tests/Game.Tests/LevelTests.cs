@@ -28,7 +28,7 @@ public class LevelTests : EngineTest
         scene.Frame();
         Assert.Equal(new[] { "Carry the crate to the dock", "Drive to the gate and open it" }, scene.Hud.ObjectiveList.options.Select(o => o.text));
         Assert.Equal("Place the crate", scene.Level.ObjectiveName);
-        Assert.Equal("2 : 30", scene.Hud.TimeText.text);
+        Assert.Equal(" 02 : 30", scene.Hud.TimeText.text);
         Assert.Equal(Vector3.zero, scene.Player.transform.position);
         Assert.Same(scene.Player.transform, scene.Hud.Minimap.GetComponent<MapCanvasController>().playerTransform);
         Assert.False(scene.Hud.HUD.enabled);
@@ -100,13 +100,15 @@ public class LevelTests : EngineTest
         scene.Frame();
         Transform marker = scene.Checkpoints[1].transform.GetChild(0);
         scene.Trigger("OnTriggerEnter", false);
+        scene.Trigger("OnTriggerExit", false);
+        scene.Trigger("OnTriggerEnter", false);
         Assert.True(scene.Click("Action"));
         Assert.Equal(scene.Checkpoints[1].transform.position, scene.Player.transform.position);
         Assert.False(marker);
         scene.Wait(0.4f);
         Assert.Equal(scene.Checkpoints[1].transform.rotation, scene.Player.transform.rotation);
         scene.Wait(0.9f);
-        Assert.Contains("Player plays Place", Output.ToString());
+        Assert.Single(Output.ToString().Split('\n'), line => line.Contains("Player plays Place"));
         Assert.True(scene.AfterAction.activeSelf);
         Assert.False(scene.BeforeAction.activeSelf);
         Assert.False(scene.Checkpoints[2].activeSelf);

@@ -47,8 +47,11 @@ public class ScriptTests : EngineTest
             var cutscene = camera.AddComponent<LevelStartCutscene>();
             cutscene.cutSceneType = type;
             cutscene.UsePlayerTarget = true;
+            cutscene.UseLookAt = type == CutSceneType.lerpFwd;
+            cutscene.offset = cutscene.UseLookAt ? new Vector3(0, 2, 0) : Vector3.zero;
             cutscene.Speed = 10;
             Engine.Run(1f);
+            Assert.Equal(Vector3.zero, target.transform.position);
             float distance = camera.transform.position.magnitude;
             switch (type)
             {
@@ -68,7 +71,7 @@ public class ScriptTests : EngineTest
                     Assert.Equal(10f, distance);
                     continue;
             }
-            Assert.True(Vector3.Distance(Forward(camera.transform), (target.transform.position - camera.transform.position).normalized) < 0.05f);
+            Assert.True(Vector3.Distance(Forward(camera.transform), (target.transform.position + cutscene.offset - camera.transform.position).normalized) < 0.05f);
         }
     }
 
@@ -114,6 +117,9 @@ public class ScriptTests : EngineTest
         trigger.SendMessage("OnTriggerEnter", player);
         Assert.Equal(2, animator.GetInteger("MainDoor"));
         trigger.SendMessage("OnTriggerExit", player);
+        Engine.Run(2f);
+        trigger.SendMessage("OnTriggerEnter", player);
+        trigger.SendMessage("OnTriggerExit", player);
         Engine.Run(2.9f);
         Assert.Equal(2, animator.GetInteger("MainDoor"));
         Engine.Run(0.2f);
@@ -127,27 +133,30 @@ public class ScriptTests : EngineTest
         walker.AddComponent<NavMeshAgent>();
         Animator walking = walker.AddComponent<Animator>();
         walker.AddComponent<NM_MoveToDes>().goal = new GameObject("Goal").transform;
-        walker.transform.position = new Vector3(-7, 0, 0);
+        walker.transform.position = new Vector3(-6, 0, -8);
         Engine.Run(1f);
-        Assert.Equal(3.5f, walking.GetFloat("x"));
-        Engine.Run(1.5f);
+        Assert.Equal(2.1f, walking.GetFloat("x"), 0.001f);
+        Assert.Equal(2.8f, walking.GetFloat("y"), 0.001f);
+        Engine.Run(2f);
         Assert.Equal(Vector3.zero, walker.transform.position);
         Assert.Equal(0f, walking.GetFloat("x"));
 
-        Transform[] points = Enumerable.Range(0, 3).Select(i => new GameObject("Point " + i) { transform = { position = new Vector3(i * 2, 0, 0) } }.transform).ToArray();
+        Transform[] points = Enumerable.Range(0, 3).Select(i => new GameObject("Point " + i) { transform = { position = new Vector3(0, 0, i * 2) } }.transform).ToArray();
         foreach (bool random in new[] { false, true })
         {
-            var guard = new GameObject("Guard") { transform = { position = new Vector3(-3, 0, 0) } };
+            var guard = new GameObject("Guard") { transform = { position = new Vector3(0, 0, -3) } };
             NavMeshAgent agent = guard.AddComponent<NavMeshAgent>();
-            guard.AddComponent<Animator>();
+            Animator animator = guard.AddComponent<Animator>();
             NM_Patrol patrol = guard.AddComponent<NM_Patrol>();
             patrol.points = points;
             patrol.MoveToStart = true;
             patrol.isRandom = random;
             var order = new List<int>();
+            float forward = 0;
             for (int frame = 0; frame < 300; frame++)
             {
                 Engine.Frame();
+                forward = System.Math.Max(forward, animator.GetFloat("y"));
                 int index = System.Array.FindIndex(points, p => p.position == agent.destination);
                 if (order.Count == 0 || order[order.Count - 1] != index)
                     order.Add(index);
@@ -156,6 +165,7 @@ public class ScriptTests : EngineTest
                 Assert.All(order, index => Assert.InRange(index, 0, 2));
             else
                 Assert.Equal(new[] { 0, 1, 2, 0, 1 }, order.Take(5));
+            Assert.Equal(3.5f, forward);
         }
     }
 
