@@ -16,8 +16,9 @@ public class LevelStartCutscene : MonoBehaviour {
 			Target = GameObject.FindGameObjectWithTag ("Player").transform;
 			if (UseLookAt) {
 				// A new point at the player's position plus offset, so the player itself stays put.
+				Transform player = Target;
 				Target = new GameObject ("CutsceneTarget").transform;
-				Target.position = GameObject.FindGameObjectWithTag ("Player").transform.position + offset;
+				Target.position = player.position + offset;
 			}
 		}
 		if (cutSceneType == CutSceneType.Animated) {
