@@ -195,8 +195,8 @@ public class GameManager : MonoBehaviour
         {
             ConsoliAds.Instance.ShowInterstitial(1);
         }
-        ConsoliAds.onRewardedVideoAdCompletedEvent -= ggggg;
-        ConsoliAds.onRewardedVideoAdCompletedEvent += ggggg;
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= onSkipVideoCompleted;
+        ConsoliAds.onRewardedVideoAdCompletedEvent += onSkipVideoCompleted;
 
     }
 
@@ -291,9 +291,9 @@ public class GameManager : MonoBehaviour
     /// This runs when a rewarded video started from skip completes, and it unsubscribes itself so
     /// later rewarded videos do not advance the level again.
     /// </summary>
-    public void ggggg()
+    public void onSkipVideoCompleted()
     {
-        ConsoliAds.onRewardedVideoAdCompletedEvent -= ggggg;
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= onSkipVideoCompleted;
         levelmanager.setLevel(levelManager.getLevelNumber() + 1);
         SceneManager.LoadScene("levelselecion");
     }
