@@ -38,14 +38,14 @@ public class CheckPointSystem : MonoBehaviour {
 
     public void goo()
     {
-        StartCoroutine(gooo());
+        StartCoroutine(PlayCinematicByKey());
     }
 
     /// <summary>
     /// Branches on the saved "key": keys 2 and 7 use go[0..3], 4 and 9 use go[0..4], 5 uses go[0]
     /// and 6 uses go[0..3]. Any other key only hides the HUD.
     /// </summary>
-    IEnumerator gooo()
+    IEnumerator PlayCinematicByKey()
     {
         GM.GetComponent<HUD_PopupManager>().onHideHUD();
         yield return new WaitForSeconds(0.5f);
