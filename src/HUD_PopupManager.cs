@@ -56,7 +56,7 @@ public class HUD_PopupManager : MonoBehaviour
         }
         else
         {
-            fader = Instantiate(faderPrefab) as SquaredScreenFader;
+            fader = Instantiate(faderPrefab);
         }
         fader.FadeOut(1f);
     }
