@@ -15,8 +15,7 @@ public class PlayerController : MonoBehaviour
     void Start ()
     {
         // The origin is captured once, so later player movement does not move the ray start.
-        startP = transform.position;
-        startP = startP + offset;
+        startP = transform.position + offset;
     }
 
 	// Update is called once per frame
