@@ -280,6 +280,5 @@ public class LevelManager : MonoBehaviour
         yield return new WaitForSeconds(5f);
         hudPopupManager.StartOKButton.gameObject.SetActive(true);
         hudPopupManager.LevelDescptionT.gameObject.SetActive(false);
-        hudPopupManager.LevelDescptionT.gameObject.SetActive(false);
     }
 }
