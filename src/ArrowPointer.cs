@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class ArrowPointer : MonoBehaviour
 {
-    public ArrowPointer () {
-	}
-
     // Use this for initialization
     void Start () {
 	}

@@ -13,9 +13,6 @@ public class AudioManager : MonoBehaviour
 	public AudioClip popUpSound ;
     public AudioClip TaskSound;
 
-    public AudioManager () {
-	}
-
     void Start () {
 
     }

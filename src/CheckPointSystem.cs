@@ -16,8 +16,6 @@ public class CheckPointSystem : MonoBehaviour {
     private UnityEngine.UI.Button ActionTriggerButton;
     public Animator secondperson;
     public string secondpersonanim;
-    public CheckPointSystem () {
-	}
 
 	void Start () {
         // Needs an object tagged "GameManager" with a LevelManager.

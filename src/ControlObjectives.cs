@@ -7,8 +7,6 @@ public class ControlObjectives : MonoBehaviour {
     public Dropdown.OptionDataList objectivesList;
     public Dropdown.OptionData objectives;
     public Sprite sp;
-    public ControlObjectives () {
-	}
 
     private void Start()
     {

@@ -6,8 +6,6 @@ public class ControlsShift : MonoBehaviour
     public Button SitIn;
     public Canvas PersonControl;
     public Canvas RCC_Canvas;
-    public ControlsShift () {
-	}
 
     // Use this for initialization
     void Start ()

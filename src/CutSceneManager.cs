@@ -5,9 +5,6 @@ using UnityEngine;
 /// </summary>
 public class CutSceneManager : MonoBehaviour {
 
-    public CutSceneManager () {
-	}
-
     // Use this for initialization
     void Start () {
 

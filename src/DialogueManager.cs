@@ -6,9 +6,6 @@ using UnityEngine.UI;
 /// </summary>
 public class DialogueManager : MonoBehaviour {
 
-    public DialogueManager () {
-	}
-
     // Use this for initialization
     void Start () {
 	}
